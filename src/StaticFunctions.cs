@@ -16,10 +16,12 @@ public class StaticFunctions : MonoBehaviour
 
     public void PauseGame()
     {
+        Time.timeScale = 0;
     }
 
     public void ResumeGame()
     {
+        Time.timeScale = 1;
     }
 
     public void QuitGame()
