@@ -253,8 +253,7 @@ namespace UnityEngine
                 routines.Remove(running);
         }
 
-        static List<MonoBehaviour> Scripts() =>
-            objects.Where(g => g.activeSelf).SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(s => s.enabled).ToList();
+        static List<MonoBehaviour> Scripts() => Object.FindObjectsOfType<MonoBehaviour>().Where(s => s.enabled).ToList();
 
         static void Call(string message)
         {
