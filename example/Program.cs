@@ -32,7 +32,7 @@ public static class Program
         return obj.AddComponent<T>();
     }
 
-    static BoxCollider2D Box(string name, float x, float y, float width, float height, bool trigger, string tag = "Untagged")
+    public static BoxCollider2D Box(string name, float x, float y, float width, float height, bool trigger, string tag = "Untagged")
     {
         var box = Add<BoxCollider2D>(name, x, y, tag);
         box.size = new Vector2(width, height);
@@ -71,6 +71,7 @@ public static class Program
         Box("Sequence", 3, 1, 1, 2, true).gameObject.AddComponent<TriggerSequence>().sequenceManager = manager;
 
         var view = Add<Camera>("Camera", 0, 0);
+        view.transform.position = new Vector3(0, 0, -10);
         view.orthographicSize = 5;
         camera = view.gameObject;
         camera.AddComponent<CameraFollow>().target = player;

@@ -7,8 +7,7 @@ public class CameraFollow : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Going through Vector2 drops z, so assigning back sets the camera z to 0.
-        Vector2 aux = transform.position;
+        Vector3 aux = transform.position;
         aux.x = target.transform.position.x;
         aux.y = target.transform.position.y;
 

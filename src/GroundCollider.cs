@@ -4,12 +4,15 @@ public class GroundCollider : MonoBehaviour
 {
     public GameObject player;
 
+    private int grounds;
+
     private void OnTriggerEnter2D(Collider2D other)
     {
-        // Grounding is driven only by entering and leaving "Ground" triggers, so overlapping two
-        // ground pieces clears it on the first exit.
+        // Grounding is driven only by entering and leaving "Ground" triggers, counted so that
+        // overlapping ground pieces keep it until the last exit.
         if(other.gameObject.tag == "Ground")
         {
+            grounds++;
             player.GetComponent<PlayerController>().isGrounding = true;
         }
         else if (other.gameObject.tag == "Water")
@@ -24,7 +27,7 @@ public class GroundCollider : MonoBehaviour
     {
         if (other.gameObject.tag == "Ground")
         {
-            player.GetComponent<PlayerController>().isGrounding = false;
+            player.GetComponent<PlayerController>().isGrounding = --grounds > 0;
         }
     }
 }

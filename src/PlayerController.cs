@@ -31,6 +31,15 @@ public class PlayerController : MonoBehaviour
         {
             myAnimator.SetInteger("AnimState", 3);
         }
+        if (Input.GetKeyDown(KeyCode.Space))
+        {
+            // The jump needs isGrounding, set by GroundCollider; AddForce uses the default Force
+            // mode, so 10 is applied over one step.
+            if (isGrounding)
+            {
+                myRigidbody.AddForce(new Vector2(0, 10));
+            }
+        }
     }
 
     private void FixedUpdate()
@@ -60,14 +69,6 @@ public class PlayerController : MonoBehaviour
             else
             {
                 myAnimator.SetInteger("AnimState", 1);
-            }
-        }else if (Input.GetKeyDown(KeyCode.Space))
-        {
-            // The jump needs isGrounding, set by GroundCollider; AddForce uses the default Force
-            // mode, so 10 is applied over one step.
-            if (isGrounding)
-            {
-                myRigidbody.AddForce(new Vector2(0, 10));
             }
         }
         else

@@ -73,8 +73,8 @@ public class SequenceManager : MonoBehaviour
             
 
             // When every item has been answered, more hits than misses advances a level with a
-            // one-longer sequence; the failure panel needs over 3 misses, otherwise nothing
-            // restarts.
+            // one-longer sequence; the failure panel needs over 3 misses, otherwise the level is
+            // shown again.
             if(startedInput == true && currentSequence.Count == 0)
             {
                 startedInput = false;
@@ -88,6 +88,10 @@ public class SequenceManager : MonoBehaviour
                 else if (erros > 3)
                 {
                     panel.SetActive(true);
+                }
+                else
+                {
+                    startSequence = true;
                 }
             }
             

@@ -40,6 +40,7 @@ public class JobTests
     [Fact]
     public void JumpLandFall()
     {
+        Box("Ground", 0, -0.5f, 2, 1, false, "Ground");
         Play("Space");
         Assert.True(Velocity.y < 0);
         bool fell = false;
@@ -58,6 +59,9 @@ public class JobTests
         Play("*60");
         Assert.True(Controller.isGrounding);
         Assert.Equal(1f, Position.y, 3);
+        Play("D *15");
+        Play("D Space");
+        Assert.True(Velocity.y > 0);
     }
 
     [Fact]
@@ -78,7 +82,7 @@ public class JobTests
     {
         Play("*60");
         var view = camera.transform;
-        Assert.Equal((Position.x, Position.y), (view.position.x, view.position.y));
+        Assert.Equal((Position.x, Position.y, -10f), (view.position.x, view.position.y, view.position.z));
         Play("A *40");
         float left = Object.FindObjectsOfType<CameraBounds>()[0].boxCollider.bounds.min.x;
         Assert.Equal(left + 5f * 1920 / 1080, view.position.x, 3);
@@ -130,6 +134,12 @@ public class JobTests
         }
         Assert.Equal("Erros: 4", manager.errosText.text);
         Assert.True(manager.panel.activeSelf);
+        Play("RestartScene");
+        Play("D *30");
+        shown = Arrows();
+        Play("*62");
+        Answer(shown, false);
+        Assert.Single(Arrows());
     }
 
     [Fact]
