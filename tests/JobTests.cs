@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using static Program;
 
-// One test a job of ../shared/jobs.md, through the level that example/cs builds and its input lines.
+// One test a job of ../shared/jobs.md, through the level that example/Program.cs builds and its input lines.
 public class JobTests
 {
     static JobTests() => SceneManager.sceneLoaded += Build;
