@@ -11,11 +11,6 @@ public class CameraBounds : MonoBehaviour
         boxCollider = GetComponent<BoxCollider2D>();
     }
 
-    private void Start()
-    {
-        var ex = boxCollider.size;
-    }
-
     /// <summary>
     /// Runs in LateUpdate so the clamp applies after CameraFollow has moved the camera this frame.
     /// </summary>
