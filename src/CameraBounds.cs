@@ -21,12 +21,12 @@ public class CameraBounds : MonoBehaviour
         float camWidth = linkedCamera.orthographicSize * Screen.width / Screen.height;
         float camHeight = linkedCamera.orthographicSize;
 
-        Vector3 vecCPos = linkedCamera.transform.position;
+        Vector3 cameraPosition = linkedCamera.transform.position;
 
         var bounds = boxCollider.bounds;
 
         // Clamping keeps the view edges inside the collider; if the box is narrower than the view
         // the min exceeds the max and the camera ends up on the max bound.
-        linkedCamera.transform.position = new Vector3(Mathf.Clamp(vecCPos.x, (bounds.min.x + camWidth), (bounds.max.x - camWidth)), Mathf.Clamp(vecCPos.y, (bounds.min.y + camHeight), (bounds.max.y - camHeight)), vecCPos.z);
+        linkedCamera.transform.position = new Vector3(Mathf.Clamp(cameraPosition.x, (bounds.min.x + camWidth), (bounds.max.x - camWidth)), Mathf.Clamp(cameraPosition.y, (bounds.min.y + camHeight), (bounds.max.y - camHeight)), cameraPosition.z);
     }
 }

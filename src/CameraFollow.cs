@@ -7,10 +7,10 @@ public class CameraFollow : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        Vector3 aux = transform.position;
-        aux.x = target.transform.position.x;
-        aux.y = target.transform.position.y;
+        Vector3 position = transform.position;
+        position.x = target.transform.position.x;
+        position.y = target.transform.position.y;
 
-        transform.position = aux;
+        transform.position = position;
     }
 }

@@ -10,10 +10,10 @@ public class ScrollingBackground : MonoBehaviour
         // speed is per frame, not scaled by time.
         if (transform.position.x < -43.43757f)
         {
-            Vector2 vec2 = transform.position;
-            vec2.x = 10.17f;
+            Vector2 position = transform.position;
+            position.x = 10.17f;
 
-            transform.position = vec2;
+            transform.position = position;
         }
         else
         {

@@ -120,14 +120,14 @@ public class SequenceManager : MonoBehaviour
         {
             // Items are picked with repetition; currentLevel items are shown, each living 1.2
             // seconds per level, e.g. 3.6 s at level 3.
-            GameObject myPrefab = Instantiate(sequenceItem[Random.Range(0, sequenceItem.Length)]);
+            GameObject myItem = Instantiate(sequenceItem[Random.Range(0, sequenceItem.Length)]);
             // TrimEnd removes any trailing characters from the set "(Clone)", not the exact
             // suffix, so a prefab name ending in those letters loses them too.
-            myPrefab.name = myPrefab.name.TrimEnd("(Clone)".ToCharArray());
+            myItem.name = myItem.name.TrimEnd("(Clone)".ToCharArray());
             // Names stored here must match the strings set in Update, such as "ArrowUp".
-            currentSequence.Add(myPrefab.name);
-            myPrefab.transform.SetParent(parent.transform);
-            Destroy(myPrefab, 1.2f * currentLevel);
+            currentSequence.Add(myItem.name);
+            myItem.transform.SetParent(parent.transform);
+            Destroy(myItem, 1.2f * currentLevel);
             StartCoroutine(WaitSeconds(1.2f * currentLevel));
         }
     }

@@ -10,14 +10,14 @@ public class WaterCollider : MonoBehaviour
         {
             // Only the player gets the swimming flag; any other collider just splashes.
             other.GetComponent<PlayerController>().isSwimming = true;
-            GameObject myObj = Instantiate(splash, new Vector2(other.transform.position.x, other.transform.position.y), Quaternion.identity);
+            GameObject mySplash = Instantiate(splash, new Vector2(other.transform.position.x, other.transform.position.y), Quaternion.identity);
             // The splash effect is removed after one second.
-            Destroy(myObj, 1);
+            Destroy(mySplash, 1);
         }
         else
         {
-            GameObject myObj = Instantiate(splash, new Vector2(other.transform.position.x, other.transform.position.y), Quaternion.identity);
-            Destroy(myObj, 1);
+            GameObject mySplash = Instantiate(splash, new Vector2(other.transform.position.x, other.transform.position.y), Quaternion.identity);
+            Destroy(mySplash, 1);
         }
     }
 
